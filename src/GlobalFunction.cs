@@ -1,0 +1,4 @@
+public class GlobalFunction
+{
+	public delegate void IntEvent(int value);
+}
