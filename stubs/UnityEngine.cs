@@ -19,8 +19,8 @@ namespace UnityEngine
 				GameObject.live.Remove(g);
 				foreach (Component c in g.components) c.destroyed = true;
 				g.components.Clear();
-			} else if (o is Component) {
-				((Component)o).gameObject.components.Remove((Component)o);
+			} else if (o is Component c) {
+				c.gameObject.components.Remove(c);
 			}
 		}
 
